@@ -57,7 +57,7 @@ namespace Jalterel.Plugin.LogonRestrict.UI
 
             if (RegularTypeDropDownList.SelectedValue == "week")
             {
-                logonRegular.LogonRegularValue = WeekDropDownList.SelectedValue; //Week类型的字符串为  0 -- 6
+                logonRegular.LogonRegularValue = WeekDropDownList.SelectedValue; //Week类型的字符串为  1 -- 7
             }
 
             if (RegularTypeDropDownList.SelectedValue == "month")

@@ -12,7 +12,6 @@ namespace Jalterel.Plugin.LogonRestrict.UI
     using Jalterel.CMS.Accounts;
     using Jalterel.CMS.Common;
     using Jalterel.CMS.Common.Enum;
-    using Jalterel.CMS.Common.PF;
     using Jalterel.CMS.Config;
     using Jalterel.Framework;
     using Jalterel.Plugin.LogonRestrict.Utils;

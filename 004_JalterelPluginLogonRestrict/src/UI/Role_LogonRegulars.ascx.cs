@@ -10,7 +10,6 @@ using Jalterel.CMS.Common.Enum;
 using Jalterel.CMS.Config;
 using Jalterel.CMS.Accounts;
 using Jalterel.Framework;
-using Jalterel.Framework.Cache;
 using Jalterel.Framework.Config;
 using Jalterel.Framework.Util;
 using Jalterel.CMS.Controls;

@@ -10,7 +10,6 @@ using Jalterel.Framework.Config;
 using Jalterel.CMS.AccountPlugins;
 using Jalterel.CMS.Accounts;
 using Jalterel.CMS.Common;
-using Jalterel.CMS.Common.PF;
 using Jalterel.CMS.Common.PluginManager;
 
 namespace Jalterel.Plugin.LogonRestrict.Utils

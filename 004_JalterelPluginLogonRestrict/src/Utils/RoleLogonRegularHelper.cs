@@ -85,7 +85,7 @@ namespace Jalterel.Plugin.LogonRestrict.Utils
         /// * <param name="LogonRegularID"></param>
         /// <param name="fields"></param>
         /// <returns></returns>
-        public List<RoleLogonRegular> GeRoleLogonRegulars(string roleID, string LogonRegularID, string[] fields)
+        public List<RoleLogonRegular> GeRoleLogonRegulars(string roleID, string LogonRegularID, params string[] fields)
         {
             Criteria criteria = new Criteria(CriteriaType.None);
 

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="Jalterel.CMS.Web.Admin.DataControlUI.FieldControl.Order.OrdersSelection" %>
