@@ -101,9 +101,10 @@ namespace Thinkment.Data
         {
             lock (sync)
             {
-                List<object> rows = Load(obj.GetType());
+                string file = FileOf(obj.GetType());
+                List<object> rows = Load(file);
                 rows.Add(obj);
-                Save(obj.GetType(), rows);
+                Save(file, rows);
             }
         }
 
@@ -116,7 +117,7 @@ namespace Thinkment.Data
             IEnumerable<T> rows;
             lock (sync)
             {
-                rows = Load(typeof(T)).Cast<T>().Where(r => criteria == null || criteria.Matches(r)).ToList();
+                rows = Load(FileOf(typeof(T))).Cast<T>().Where(r => criteria == null || criteria.Matches(r)).ToList();
             }
             if (orders != null && orders.Length > 0)
             {
@@ -150,12 +151,13 @@ namespace Thinkment.Data
         {
             lock (sync)
             {
-                List<object> rows = Load(obj.GetType());
+                string file = FileOf(obj.GetType());
+                List<object> rows = Load(file);
                 foreach (object row in rows.Where(r => Equals(Value(r, "ID"), Value(obj, "ID"))))
                 {
                     Copy(obj, row, fields);
                 }
-                Save(obj.GetType(), rows);
+                Save(file, rows);
             }
         }
 
@@ -163,9 +165,10 @@ namespace Thinkment.Data
         {
             lock (sync)
             {
-                List<object> rows = Load(typeof(T));
+                string file = FileOf(typeof(T));
+                List<object> rows = Load(file);
                 rows.RemoveAll(r => criteria == null || criteria.Matches(r));
-                Save(typeof(T), rows);
+                Save(file, rows);
             }
         }
 
@@ -193,9 +196,8 @@ namespace Thinkment.Data
             return Path.Combine(HttpRuntime.AppDomainAppPath, "App_Data", m.TableName + ".dat");
         }
 
-        List<object> Load(Type type)
+        static List<object> Load(string file)
         {
-            string file = FileOf(type);
             if (!File.Exists(file))
             {
                 return new List<object>();
@@ -206,9 +208,9 @@ namespace Thinkment.Data
             }
         }
 
-        void Save(Type type, List<object> rows)
+        static void Save(string file, List<object> rows)
         {
-            using (Stream s = File.Create(FileOf(type)))
+            using (Stream s = File.Create(file))
             {
                 new BinaryFormatter().Serialize(s, rows);
             }
