@@ -25,11 +25,17 @@ namespace Security.Tests
             browser = site.NewClient();
         }
 
+        /// <summary>Chooses a rule type on the add page and gives the page that comes back.</summary>
+        string ChooseType(string type)
+        {
+            return browser.PostBack(AddPage, null, "__EVENTTARGET", "RegularTypeDropDownList", "RegularTypeDropDownList", type, "Forbidden", "IsForbidden").Content.ReadAsStringAsync().Result;
+        }
+
         /// <summary>Adds a rule on its page and gives its ID, read from a role page's tree.</summary>
         string AddRule(bool forbid, string from, string to, string type = "day", params string[] selector)
         {
             string title = "rule-" + Guid.NewGuid().ToString("N");
-            string page = browser.PostBack(AddPage, null, "__EVENTTARGET", "RegularTypeDropDownList", "RegularTypeDropDownList", type, "Forbidden", "IsForbidden").Content.ReadAsStringAsync().Result;
+            string page = ChooseType(type);
             var fields = new List<string> { "RegularTypeDropDownList", type, "TitleTextBox", title, "Forbidden", forbid ? "IsForbidden" : "IsForbidden2", "FromTimeTextBox", from, "ToTimeTextBox", to, "Button1", "保存" };
             fields.AddRange(selector);
             Assert.Contains("成功增加登录规则！", browser.PostBack(AddPage, page, fields.ToArray()).Content.ReadAsStringAsync().Result);
@@ -62,7 +68,7 @@ namespace Security.Tests
         [Fact]
         public void AddPageShowsOnlyTheChosenTypesSelectorAndSavesTheRule()
         {
-            string page = browser.PostBack(AddPage, null, "__EVENTTARGET", "RegularTypeDropDownList", "RegularTypeDropDownList", "month", "Forbidden", "IsForbidden").Content.ReadAsStringAsync().Result;
+            string page = ChooseType("month");
             Assert.Contains("name=\"MonthDropDownList\"", page);
             Assert.DoesNotContain("WeekDropDownList", page);
             Assert.DoesNotContain("Calendar", page);
@@ -76,7 +82,7 @@ namespace Security.Tests
         public void WeekRuleForTodayFromTheWeekListDeniesSignIn()
         {
             string name = new[] { "星期日", "星期一", "星期二", "星期三", "星期四", "星期五", "星期六" }[(int)DateTime.Now.DayOfWeek];
-            string page = browser.PostBack(AddPage, null, "__EVENTTARGET", "RegularTypeDropDownList", "RegularTypeDropDownList", "week", "Forbidden", "IsForbidden").Content.ReadAsStringAsync().Result;
+            string page = ChooseType("week");
             string today = Regex.Match(page, "<option value=\"(\\w+)\">" + name + "</option>").Groups[1].Value;
             LinkRules(Editors, AddRule(true, "00:00", "23:59:59", "week", "WeekDropDownList", today));
             Configure(false, false, true, true);
