@@ -52,6 +52,9 @@ namespace Security.Tests
             page = browser.Get(Page);
             Assert.Contains("value=\"IsUsedFalse\" checked=\"checked\"", page);
             Assert.Contains("p { margin: 0; }</textarea>", page);
+
+            Save(false, "a { color: red; }\r\nb { color: blue; }");
+            Assert.Matches("a \\{ color: red; \\}\r?\nb \\{ color: blue; \\}</textarea>", browser.Get(Page));
         }
 
         [Fact]

@@ -43,32 +43,38 @@ namespace Jalterel.Plugin.SetSpecialCSSPlugin.UI
         [SoapHeader("header")]
         public bool UploadFile(string css, bool IsEnabled)
         {
-            // Credentials come only from the SOAP header; a call that fails the check returns
-            // false and changes neither the flag nor the stylesheet.
-            if (!CheckAdmin(header.UserName, header.PassWord))
+            // Credentials come only from the SOAP header; a call without it or that fails the
+            // check returns false and changes neither the flag nor the stylesheet.
+            if (header == null || !CheckAdmin(header.UserName, header.PassWord))
             {
                 return false;
             }
             // The flag is saved before the CSS is written, so a failed write below still leaves
-            // the new on/off state in place.
+            // the new on/off state in place; a flag that cannot be saved returns false.
+            bool saved;
             if (IsEnabled)
             {
-                ResetConfig("IsUsed", "true");
+                saved = ResetConfig("IsUsed", "true");
             }
             else
             {
-                ResetConfig("IsUsed", "false");
+                saved = ResetConfig("IsUsed", "false");
+            }
+            if (!saved)
+            {
+                return false;
             }
             StreamWriter writer;
             try
             {
                 // false means overwrite: the uploaded text replaces the whole stylesheet rather
-                // than being appended.
-                writer = new StreamWriter(SetSpecialCSSPluginHelper.csspath, false, System.Text.Encoding.UTF8);
-
-                writer.Write(css);
-                writer.Flush();
-                writer.Close();
+                // than being appended. using closes the file when a write fails too.
+                using (writer = new StreamWriter(SetSpecialCSSPluginHelper.csspath, false, System.Text.Encoding.UTF8))
+                {
+                    writer.Write(css);
+                    writer.Flush();
+                    writer.Close();
+                }
 
                 return true;
             }
@@ -130,7 +136,7 @@ namespace Jalterel.Plugin.SetSpecialCSSPlugin.UI
             return doc;
         }
 
-        public void ResetConfig(string name,string value)
+        public bool ResetConfig(string name,string value)
         {
             try
             {
@@ -148,12 +154,13 @@ namespace Jalterel.Plugin.SetSpecialCSSPlugin.UI
                 {
                     xn.InnerText = value;
                 }
-                // Errors while loading or saving are swallowed, so a failed update leaves the old
-                // value silently.
+                // An error while loading or saving gives false, and the old value stays.
                 node.Save(configPath);
+                return true;
             }
             catch
             {
+                return false;
             }
         }
 
@@ -169,7 +176,7 @@ namespace Jalterel.Plugin.SetSpecialCSSPlugin.UI
                 if (xn == null)
                 {
                     XmlElement xe1 = doc.CreateElement(name);
-                    xe1.Value = "false";
+                    xe1.InnerText = "false";
                     doc.DocumentElement.AppendChild(xe1);
                     return "false";
                 }

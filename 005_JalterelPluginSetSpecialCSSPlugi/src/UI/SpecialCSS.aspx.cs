@@ -39,12 +39,16 @@ namespace Jalterel.Plugin.SetSpecialCSSPlugin.UI
             string title = "";
             string name = "";
             StreamReader myReader = new StreamReader(SetSpecialCSSPluginHelper.csspath, System.Text.Encoding.UTF8);
-            // The loop ends when ReadLine returns null, so the last null adds nothing, but line
-            // breaks are dropped: a file with two lines of CSS loads as one joined line.
+            // The loop ends when ReadLine returns null, so the last null adds nothing; a line
+            // break goes back between two lines, so the text keeps the file's lines.
             while (name != null)
             {
                 name = myReader.ReadLine();
                 title += name;
+                if (myReader.Peek() >= 0)
+                {
+                    title += Environment.NewLine;
+                }
             }
             myReader.Close();
             cssTextBox.Text = title;
@@ -62,12 +66,13 @@ namespace Jalterel.Plugin.SetSpecialCSSPlugin.UI
             }
 
             // Saves whatever text is in the box, overwriting the whole file; the flag above is
-            // stored first and independently.
-            StreamWriter sw = new StreamWriter(SetSpecialCSSPluginHelper.csspath, false, System.Text.Encoding.UTF8);
-
-            sw.Write(cssTextBox.Text);
-            sw.Flush();
-            sw.Close();
+            // stored first, and an error there stops the save before this.
+            using (StreamWriter sw = new StreamWriter(SetSpecialCSSPluginHelper.csspath, false, System.Text.Encoding.UTF8))
+            {
+                sw.Write(cssTextBox.Text);
+                sw.Flush();
+                sw.Close();
+            }
             Messages.ShowMessage("设置成功！");
         }
 
@@ -89,27 +94,24 @@ namespace Jalterel.Plugin.SetSpecialCSSPlugin.UI
             return doc;
         }
 
+        /// <summary>
+        /// An error while loading or saving is not caught, so the page does not report success.
+        /// </summary>
         public static void ResetConfig(string name, string value)
         {
-            try
+            System.Xml.XmlDocument node = LoadConfig();
+            System.Xml.XmlNode xn = node.DocumentElement.SelectSingleNode(name);
+            if (xn == null)
             {
-                System.Xml.XmlDocument node = LoadConfig();
-                System.Xml.XmlNode xn = node.DocumentElement.SelectSingleNode(name);
-                if (xn == null)
-                {
-                    XmlElement xe1 = node.CreateElement(name);
-                    xe1.InnerText = value;
-                    node.DocumentElement.AppendChild(xe1);
-                }
-                else
-                {
-                    xn.InnerText = value;
-                }
-                node.Save(configPath);
+                XmlElement xe1 = node.CreateElement(name);
+                xe1.InnerText = value;
+                node.DocumentElement.AppendChild(xe1);
             }
-            catch
+            else
             {
+                xn.InnerText = value;
             }
+            node.Save(configPath);
         }
 
         public static string GetConfig(string name)
@@ -122,7 +124,7 @@ namespace Jalterel.Plugin.SetSpecialCSSPlugin.UI
                 if (xn == null)
                 {
                     XmlElement xe1 = doc.CreateElement(name);
-                    xe1.Value = "false";
+                    xe1.InnerText = "false";
                     doc.DocumentElement.AppendChild(xe1);
                     return "false";
                 }
