@@ -76,6 +76,10 @@ namespace Security.Tests
             string id = AddRule(false, "08:00", "09:30", "month", "MonthDropDownList", "31");
             string tree = browser.Get("admin/Role.aspx?id=" + Editors);
             Assert.Matches("允许规则.*" + Regex.Escape(id) + ".*【08:00-09:30】", tree.Replace("\n", ""));
+
+            string noDate = browser.PostBack(AddPage, ChooseType("daymonth"), "RegularTypeDropDownList", "daymonth", "TitleTextBox", "no-date", "Forbidden", "IsForbidden", "Button1", "保存").Content.ReadAsStringAsync().Result;
+            Assert.Contains("请选择日期！", noDate);
+            Assert.DoesNotContain("成功增加登录规则！", noDate);
         }
 
         [Fact]

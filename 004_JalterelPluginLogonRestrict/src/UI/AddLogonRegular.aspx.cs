@@ -67,11 +67,21 @@ namespace Jalterel.Plugin.LogonRestrict.UI
 
             if (RegularTypeDropDownList.SelectedValue == "someday")
             {
+                if (Calendar.SelectedDate == DateTime.MinValue)
+                {
+                    Messages.ShowMessage("请选择日期！");  //未选日期时不保存
+                    return;
+                }
                 logonRegular.LogonRegularValue = Calendar.SelectedDate.ToShortDateString(); //Someday类型的字符 tostring格式为 年/月/日  ds
             }
 
             if (RegularTypeDropDownList.SelectedValue == "daymonth")
             {
+                if (CalendarDayMonth.SelectedDate == DateTime.MinValue)
+                {
+                    Messages.ShowMessage("请选择日期！");  //未选日期时不保存
+                    return;
+                }
                 logonRegular.LogonRegularValue = CalendarDayMonth.SelectedDate.ToString("MM/dd"); //Daymonth类型的字符 格式为 月/日
             }
 

@@ -37,28 +37,23 @@ namespace Jalterel.Plugin.LogonRestrict.Utils
         /// </summary>
         /// <param name="name"></param>
         /// <param name="value"></param>
+        /// <remarks>A missing file or a failed save is not caught, so the caller does not report success.</remarks>
         public static void ResetLogonRestrictConfig(string name, string value)
         {
-            try
+            XmlDocument XmlDoc = LoadLogonRestrictConfig();
+            XmlNode node = XmlDoc.DocumentElement.SelectSingleNode(name);               
+            if (node == null)
             {
-                XmlDocument XmlDoc = LoadLogonRestrictConfig();
-                XmlNode node = XmlDoc.DocumentElement.SelectSingleNode(name);               
-                if (node == null)
-                {
-                    XmlElement el = XmlDoc.CreateElement(name);
-                    el.InnerText = value;
-                    XmlDoc.DocumentElement.AppendChild(el);
-                }                
-                else
-                {
-                    node.InnerText = value;
-                }
+                XmlElement el = XmlDoc.CreateElement(name);
+                el.InnerText = value;
+                XmlDoc.DocumentElement.AppendChild(el);
+            }                
+            else
+            {
+                node.InnerText = value;
+            }
 
-                XmlDoc.Save(configPath);
-            }
-            catch
-            {
-            }
+            XmlDoc.Save(configPath);
         }
 
         /// <summary>
@@ -79,7 +74,7 @@ namespace Jalterel.Plugin.LogonRestrict.Utils
                 if (node == null)
                 {
                     XmlElement el1 = XmlDoc.CreateElement(name);
-                    el1.Value = "false";
+                    el1.InnerText = "false";
                     XmlDoc.DocumentElement.AppendChild(el1);
 
                     return "false";
