@@ -160,7 +160,7 @@ namespace Jalterel.Plugin.LogonRestrict.UI
             string regularTitle = "【{3}-{4}】";
             // Only the role's enabled links are loaded, so a disabled link leaves its rule
             // unchecked. The role comes from the "id" query value in GUID form.
-            List<RoleLogonRegular> roleRegularList = roleLogonRegularHelper.GeRoleLogonRegulars(We7Helper.FormatToGUID(Request["id"]), String.Empty, true, new string[] { "ID", "RoleId", "LogonRegularId","IsEnabled" });
+            List<RoleLogonRegular> roleRegularList = roleLogonRegularHelper.GetRoleLogonRegulars(We7Helper.FormatToGUID(Request["id"]), String.Empty, true, new string[] { "ID", "RoleId", "LogonRegularId","IsEnabled" });
             sb.Append("<li id=\"\" class=\"" + branchOpenClass + "\"><a href=\"#\"  class=\" \"><ins>&nbsp;</ins>" + "禁止规则" + "</a><ul>" +
             "<li id=\"\" class=\"" + branchOpenClass + " \"><a href=\"#\"  class=\" \"><ins>&nbsp;</ins>" + "日规则" + "</a>");
            
@@ -314,7 +314,7 @@ namespace Jalterel.Plugin.LogonRestrict.UI
             string roleId = We7Helper.FormatToGUID(Request["id"]);
             // Only the ID column is needed here, because each update below writes nothing but
             // IsEnabled.
-            List<RoleLogonRegular> currList = roleLogonRegularHelper.GeRoleLogonRegulars(We7Helper.FormatToGUID(Request["id"]), String.Empty, true, new string[] { "ID" });
+            List<RoleLogonRegular> currList = roleLogonRegularHelper.GetRoleLogonRegulars(We7Helper.FormatToGUID(Request["id"]), String.Empty, true, new string[] { "ID" });
             foreach (RoleLogonRegular item in currList)
             {
                 // A fresh entity holding just the ID and IsEnabled is enough, since only the
@@ -332,9 +332,9 @@ namespace Jalterel.Plugin.LogonRestrict.UI
                     // An existing link for this role and rule, even a disabled one, is re-enabled
                     // rather than duplicated. If the same id appears twice, the second pass finds
                     // the link made by the first pass and only sets IsEnabled again.
-                    if (roleLogonRegularHelper.GeRoleLogonRegulars(roleId, ids[i], "ID", "IsEnabled").Count > 0)
+                    if (roleLogonRegularHelper.GetRoleLogonRegulars(roleId, ids[i], "ID", "IsEnabled").Count > 0)
                     {
-                        RoleLogonRegular roleLogonRegular = roleLogonRegularHelper.GeRoleLogonRegulars(roleId, ids[i], "ID", "IsEnabled")[0];
+                        RoleLogonRegular roleLogonRegular = roleLogonRegularHelper.GetRoleLogonRegulars(roleId, ids[i], "ID", "IsEnabled")[0];
                         roleLogonRegular.IsEnabled = true;
                         roleLogonRegularHelper.UpdateRoleLogonRegular(roleLogonRegular, new string[] { "IsEnabled" });
                     }

@@ -160,7 +160,7 @@ namespace Jalterel.Plugin.LogonRestrict.Utils
                         // Each role contributes its linked rules; a rule linked to several of the
                         // user's roles appears more than once, which changes nothing since the
                         // first match returns.
-                        rlrList.AddRange(roleLogonRegularHelper.GeRoleLogonRegulars(We7Helper.FormatToGUID(r), string.Empty, true, new string[] { "ID", "LogonRegularId" }));
+                        rlrList.AddRange(roleLogonRegularHelper.GetRoleLogonRegulars(We7Helper.FormatToGUID(r), string.Empty, true, new string[] { "ID", "LogonRegularId" }));
                     }
                     List<LogonRegular> lrList = new List<LogonRegular>();
                     foreach (RoleLogonRegular rlr in rlrList)
@@ -274,7 +274,7 @@ namespace Jalterel.Plugin.LogonRestrict.Utils
                     List<RoleLogonRegular> rlrList = new List<RoleLogonRegular>();
                     foreach (string r in rolelist)
                     {
-                        rlrList.AddRange(roleLogonRegularHelper.GeRoleLogonRegulars(We7Helper.FormatToGUID(r), string.Empty, true, new string[] { "ID", "LogonRegularId" }));
+                        rlrList.AddRange(roleLogonRegularHelper.GetRoleLogonRegulars(We7Helper.FormatToGUID(r), string.Empty, true, new string[] { "ID", "LogonRegularId" }));
                     }
                     List<LogonRegular> lrList = new List<LogonRegular>();
                     foreach (RoleLogonRegular rlr in rlrList)

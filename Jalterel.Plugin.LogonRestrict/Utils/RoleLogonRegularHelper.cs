@@ -48,13 +48,13 @@ namespace Jalterel.Plugin.LogonRestrict.Utils
 
         }
         /// <summary>
-        /// GEtRoleLogonRegulars
+        /// GetRoleLogonRegulars
         /// </summary>
         /// <param name="roleID"></param>
         /// * <param name="LogonRegularID"></param>
         /// <param name="fields"></param>
         /// <returns></returns>
-        public List<RoleLogonRegular> GeRoleLogonRegulars(string roleID, string LogonRegularID ,bool IsEnabled, string[] fields)
+        public List<RoleLogonRegular> GetRoleLogonRegulars(string roleID, string LogonRegularID ,bool IsEnabled, string[] fields)
         {
             Criteria criteria = new Criteria(CriteriaType.None);
 
@@ -79,13 +79,13 @@ namespace Jalterel.Plugin.LogonRestrict.Utils
                 return list;
         }
         /// <summary>
-        /// GEtRoleLogonRegulars
+        /// GetRoleLogonRegulars
         /// </summary>
         /// <param name="roleID"></param>
         /// * <param name="LogonRegularID"></param>
         /// <param name="fields"></param>
         /// <returns></returns>
-        public List<RoleLogonRegular> GeRoleLogonRegulars(string roleID, string LogonRegularID, params string[] fields)
+        public List<RoleLogonRegular> GetRoleLogonRegulars(string roleID, string LogonRegularID, params string[] fields)
         {
             Criteria criteria = new Criteria(CriteriaType.None);
 
