@@ -64,12 +64,11 @@ namespace Jalterel.Plugin.SetSpecialCSSPlugin.UI
             {
                 return false;
             }
-            StreamWriter writer;
             try
             {
                 // false means overwrite: the uploaded text replaces the whole stylesheet rather
                 // than being appended. using closes the file when a write fails too.
-                using (writer = new StreamWriter(SetSpecialCSSPluginHelper.csspath, false, System.Text.Encoding.UTF8))
+                using (StreamWriter writer = new StreamWriter(SetSpecialCSSPluginHelper.csspath, false, System.Text.Encoding.UTF8))
                 {
                     writer.Write(css);
                     writer.Flush();
@@ -140,22 +139,22 @@ namespace Jalterel.Plugin.SetSpecialCSSPlugin.UI
         {
             try
             {
-                System.Xml.XmlDocument node = LoadConfig();
+                System.Xml.XmlDocument doc = LoadConfig();
                 // name is used as an XPath expression relative to the root, so it must be a plain
                 // element name such as "IsUsed".
-                System.Xml.XmlNode xn = node.DocumentElement.SelectSingleNode(name);
+                System.Xml.XmlNode xn = doc.DocumentElement.SelectSingleNode(name);
                 if (xn == null)
                 {
-                    XmlElement xe1 = node.CreateElement(name);
+                    XmlElement xe1 = doc.CreateElement(name);
                     xe1.InnerText = value;
-                    node.DocumentElement.AppendChild(xe1);
+                    doc.DocumentElement.AppendChild(xe1);
                 }
                 else
                 {
                     xn.InnerText = value;
                 }
                 // An error while loading or saving gives false, and the old value stays.
-                node.Save(configPath);
+                doc.Save(configPath);
                 return true;
             }
             catch
@@ -168,8 +167,7 @@ namespace Jalterel.Plugin.SetSpecialCSSPlugin.UI
         {
             try
             {
-                System.Xml.XmlDocument doc;
-                doc = LoadConfig();
+                System.Xml.XmlDocument doc = LoadConfig();
                 System.Xml.XmlNode xn = doc.DocumentElement.SelectSingleNode(name);
                 // The default element is added only in memory and never saved; a missing setting
                 // reads as "false" each time.

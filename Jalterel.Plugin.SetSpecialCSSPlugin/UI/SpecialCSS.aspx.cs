@@ -36,22 +36,22 @@ namespace Jalterel.Plugin.SetSpecialCSSPlugin.UI
             {
                 IsUsedFalse.Checked = true;
             }
-            string title = "";
-            string name = "";
+            string css = "";
+            string line = "";
             StreamReader myReader = new StreamReader(SetSpecialCSSPluginHelper.csspath, System.Text.Encoding.UTF8);
             // The loop ends when ReadLine returns null, so the last null adds nothing; a line
             // break goes back between two lines, so the text keeps the file's lines.
-            while (name != null)
+            while (line != null)
             {
-                name = myReader.ReadLine();
-                title += name;
+                line = myReader.ReadLine();
+                css += line;
                 if (myReader.Peek() >= 0)
                 {
-                    title += Environment.NewLine;
+                    css += Environment.NewLine;
                 }
             }
             myReader.Close();
-            cssTextBox.Text = title;
+            cssTextBox.Text = css;
         }
 
         protected void SaveButton_Click(object sender, EventArgs e)
@@ -99,27 +99,26 @@ namespace Jalterel.Plugin.SetSpecialCSSPlugin.UI
         /// </summary>
         public static void ResetConfig(string name, string value)
         {
-            System.Xml.XmlDocument node = LoadConfig();
-            System.Xml.XmlNode xn = node.DocumentElement.SelectSingleNode(name);
+            System.Xml.XmlDocument doc = LoadConfig();
+            System.Xml.XmlNode xn = doc.DocumentElement.SelectSingleNode(name);
             if (xn == null)
             {
-                XmlElement xe1 = node.CreateElement(name);
+                XmlElement xe1 = doc.CreateElement(name);
                 xe1.InnerText = value;
-                node.DocumentElement.AppendChild(xe1);
+                doc.DocumentElement.AppendChild(xe1);
             }
             else
             {
                 xn.InnerText = value;
             }
-            node.Save(configPath);
+            doc.Save(configPath);
         }
 
         public static string GetConfig(string name)
         {
             try
             {
-                System.Xml.XmlDocument doc;
-                doc = LoadConfig();
+                System.Xml.XmlDocument doc = LoadConfig();
                 System.Xml.XmlNode xn = doc.DocumentElement.SelectSingleNode(name);
                 if (xn == null)
                 {

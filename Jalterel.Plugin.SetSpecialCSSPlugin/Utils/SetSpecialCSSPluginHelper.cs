@@ -30,23 +30,23 @@ namespace Jalterel.Plugin.SetSpecialCSSPlugin.Utils
 
             xDoc.Load(path);
 
-            string isuserd = "";
-            XmlNode isdirectbody = xDoc.DocumentElement.SelectSingleNode("IsUsed");
-            if (isdirectbody == null)
+            string isUsed = "";
+            XmlNode isUsedNode = xDoc.DocumentElement.SelectSingleNode("IsUsed");
+            if (isUsedNode == null)
             {
                 // The default element is only added in memory and never saved; it just makes a
                 // missing flag count as off.
                 XmlElement xe1 = xDoc.CreateElement("IsUsed");
                 xe1.InnerText = "false";
                 xDoc.DocumentElement.AppendChild(xe1);
-                isuserd = "false";
+                isUsed = "false";
             }
             else
             {
-                isuserd = isdirectbody.InnerText;
+                isUsed = isUsedNode.InnerText;
             }
             // The comparison is case-sensitive: only the exact text "true" adds the link.
-            if (isuserd.Equals("true"))
+            if (isUsed.Equals("true"))
             {
                 HtmlLink link = new HtmlLink();
                 link.Attributes.Add("type", "text/css");
