@@ -65,8 +65,8 @@ namespace Jalterel.Plugin.LogonRestrict.UI
             {
                 OwnerRank state = OwnerRank.All;
                 if (Request["state"] != null)
-                    if (We7Helper.IsNumber(Request["state"].ToString()))
-                        state = (OwnerRank)int.Parse(Request["state"].ToString());
+                    if (We7Helper.IsNumber(Request["state"]))
+                        state = (OwnerRank)int.Parse(Request["state"]);
                 return state;
             }
         }
@@ -114,7 +114,7 @@ namespace Jalterel.Plugin.LogonRestrict.UI
             <li><a href='LogonRegularList.aspx?state=0'  {4}  >管理员用户<span class=""count"">({5})</span></a></li>
 ";
 
-            string all = "", normal = "", admin = "", currentState = "";
+            string all = "", normal = "", admin = "";
             if (CurrentState == OwnerRank.All) all = "class=\"current\"";
             if (CurrentState == OwnerRank.Normal) normal = "class=\"current\"";
             if (CurrentState == OwnerRank.Admin) admin = "class=\"current\"";

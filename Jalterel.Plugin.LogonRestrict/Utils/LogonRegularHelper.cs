@@ -63,8 +63,7 @@ namespace Jalterel.Plugin.LogonRestrict.Utils
             Order[] orders = new Order[] { new Order("Created") };
             // Results are ordered by Created; passing 0 and 0 is taken here to mean no paging
             // limit.
-            List<LogonRegular> lrList = this.Assistant.List<LogonRegular>(c, orders, 0, 0, fields);
-            return lrList;
+            return this.Assistant.List<LogonRegular>(c, orders, 0, 0, fields);
         }
 
         /// <summary>

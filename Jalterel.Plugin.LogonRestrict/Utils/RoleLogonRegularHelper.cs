@@ -41,8 +41,7 @@ namespace Jalterel.Plugin.LogonRestrict.Utils
             Criteria criteria = new Criteria(CriteriaType.Equals, "ID", roleLogonRegularID);
             if (Assistant.Count<RoleLogonRegular>(criteria) > 0)
             {
-                IList<RoleLogonRegular> rlrList = Assistant.List<RoleLogonRegular>(criteria, null);
-                return rlrList[0];
+                return Assistant.List<RoleLogonRegular>(criteria, null)[0];
             }
             else return null;
 
@@ -74,9 +73,7 @@ namespace Jalterel.Plugin.LogonRestrict.Utils
                 
                     Order[] order = new Order[]{ new Order("Created") };
                 
-                    List<RoleLogonRegular> list = Assistant.List<RoleLogonRegular>(criteria, order, 0, 0, fields);
-                   
-                return list;
+                    return Assistant.List<RoleLogonRegular>(criteria, order, 0, 0, fields);
         }
         /// <summary>
         /// GetRoleLogonRegulars
@@ -100,9 +97,7 @@ namespace Jalterel.Plugin.LogonRestrict.Utils
             
                 Order[] order = new Order[] { new Order("Created") };
 
-               List<RoleLogonRegular> list = Assistant.List<RoleLogonRegular>(criteria, order, 0, 0, fields);
-                   
-                return list;
+               return Assistant.List<RoleLogonRegular>(criteria, order, 0, 0, fields);
         }
 
         /// <summary>
